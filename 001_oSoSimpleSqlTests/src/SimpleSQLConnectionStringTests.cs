@@ -45,6 +45,7 @@ namespace oSoSimpleSqlTests
                             .AddParameter("@EmployeeID", 1)
                             .Fetch<Person>();
       Assert.IsNotNull(person);
+      Assert.AreEqual("Goodwrench", person.LastName);
       Console.WriteLine(person);
     }
 
@@ -57,20 +58,22 @@ namespace oSoSimpleSqlTests
                             .AddParameter("@EmployeeID", 1)
                             .Fetch<Person>();
       Assert.IsNotNull(person);
+      Assert.AreEqual("Goodwrench", person.LastName);
       Console.WriteLine(person);
     }
 
     [TestMethod]
     public void TestExplicitConnectionString()
     {
-      string connStr = "Data Source=.\\SQLExpress;Initial Catalog=SimpleDb;User Id=SimpleUser;Password=SimplePassword;";
+      string connStr = "Data Source=localhost;Initial Catalog=dbo;User Id=SimpleUser;Password=SimplePassword;";
       // With three arguments the second is the full connection string and the third the provider
       // invariant name.
-      var person = SimpleSql.StoredProcedure("pGetEmployee", connStr, "System.Data.SqlClient")
+      var person = SimpleSql.StoredProcedure("pGetEmployee", connStr, "MySqlConnector")
                             .AddParameter("@EmployeeID", 1)
                             .Fetch<Person>();
 
       Assert.IsNotNull(person);
+      Assert.AreEqual("Goodwrench", person.LastName);
       Console.WriteLine(person);
     }
 
