@@ -54,6 +54,7 @@ namespace oSoSimpleSqlTests
       // Needs at least one row in the database; an empty Employee table fails this test without a
       // code fault.
       Assert.AreNotEqual(pPersons.Count, 0);
+      Assert.AreEqual("Goodwrench", pPersons[0].LastName);
       foreach (var p in pPersons)
       {
         Console.WriteLine(p);
@@ -87,6 +88,7 @@ namespace oSoSimpleSqlTests
                                 EmployeeCity = reader["EmployeeCity"].ToString()
                               })).FetchAll<Person>();
       Assert.AreNotEqual(pPersons.Count, 0);
+      Assert.AreEqual("Goodwrench", pPersons[0].LastName);
       foreach (var p in pPersons)
       {
         Console.WriteLine(p);
@@ -102,6 +104,7 @@ namespace oSoSimpleSqlTests
       var pPersons = SimpleSql.StoredProcedure("pGetAllEmployees")
                               .FetchAll<Person>();
       Assert.AreNotEqual(pPersons.Count, 0);
+      Assert.AreEqual("Goodwrench", pPersons[0].LastName);
       foreach (var p in pPersons)
       {
         Console.WriteLine(p);
@@ -117,6 +120,7 @@ namespace oSoSimpleSqlTests
                                "From Employee")
                               .FetchAll<Person>();
       Assert.AreNotEqual(pPersons.Count, 0);
+      Assert.AreEqual("Goodwrench", pPersons[0].LastName);
       foreach (var p in pPersons)
       {
         Console.WriteLine(p);

@@ -40,6 +40,7 @@ namespace oSoSimpleSqlTests
                 .Fetch<Person>();
             // The test asserts only that an object came back, not the field values.
             Assert.IsNotNull(p);
+            Assert.AreEqual("Goodwrench", p.LastName);
             Console.WriteLine(p);
         }
 
@@ -59,6 +60,7 @@ namespace oSoSimpleSqlTests
                 })
                 .Fetch<Person>();
             Assert.IsNotNull(p);
+            Assert.AreEqual("Goodwrench", p.LastName);
             Console.WriteLine(p);
         }
 
@@ -71,6 +73,7 @@ namespace oSoSimpleSqlTests
                 .AddParameter("EmployeeID", 1)
                 .Fetch<Person>();
             Assert.IsNotNull(p);
+            Assert.AreEqual("Goodwrench", p.LastName);
             Console.WriteLine(p);
         }
 
@@ -87,6 +90,7 @@ namespace oSoSimpleSqlTests
                                        "Where EmployeeID = 1")
                 .Fetch<Person>();
             Assert.IsNotNull(p);
+            Assert.AreEqual("Goodwrench", p.LastName);
             Console.WriteLine(p);
         }
     }

@@ -63,10 +63,12 @@ namespace oSoSimpleSqlTests
       var outputUsingGetValueByIndex = outputParameters.GetValue(0);
       var outputParamValueIndex = outputUsingGetValueByIndex.Fetch<DateTime>();
       Console.WriteLine("Output parameter grabbed by Index: {0}", outputParamValueIndex.ToShortDateString());
+      Assert.AreEqual(new DateTime(2004, 5, 17), outputParamValueIndex);
 
       // Lookup by name uses the same "@" prefix given to AddOutParameter.
       var outputParam = outputParameters.GetValue("@MyOutputParam").Fetch<DateTime>();
       Console.WriteLine("Grabbed parameter by Name: {0}", outputParam.ToShortDateString());
+      Assert.AreEqual(new DateTime(2004, 5, 17), outputParam);
       #endregion
     }
     #endregion

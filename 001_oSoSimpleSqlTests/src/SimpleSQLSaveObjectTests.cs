@@ -43,6 +43,7 @@ namespace oSoSimpleSqlTests
     [TestMethod]
     public void TestSimpleSQLStoredProcSaveObject()
     {
+      int rowsAffected = 0;
       try
       {
         var actualEmployee = new ActualEmployee
@@ -57,7 +58,7 @@ namespace oSoSimpleSqlTests
 
         // The library presumably binds the object's properties to the procedure parameters, so
         // their names must match.
-        SimpleSql.StoredProcedure("pInsertEmployee").Execute(actualEmployee);
+        rowsAffected = SimpleSql.StoredProcedure("pInsertEmployee").Execute(actualEmployee);
 
         Console.WriteLine("Execute Method was successful");
 
@@ -68,6 +69,7 @@ namespace oSoSimpleSqlTests
         // NullReferenceException here.
         Console.WriteLine("Exception: {0}, {1}",ex.Message, ex.InnerException.Message);
       }
+      Assert.AreEqual(1, rowsAffected);
     }
 
     #endregion

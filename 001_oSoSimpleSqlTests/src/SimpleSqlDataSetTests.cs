@@ -41,6 +41,7 @@ namespace oSoSimpleSqlTests
                 .FetchDataSet();
 
             Assert.IsNotNull(ds);
+            Assert.AreEqual("Goodwrench", ds.Tables[0].Rows[0]["EmployeeLastName"]);
 
             foreach (DataRow dr in ds.Tables[0].Rows)
             {

@@ -26,17 +26,18 @@ namespace oSoSimpleSqlTests
         }
 
         /// <summary>
-        /// Only SimpleSqlException is caught and logged, so a failed insert still lets this test
-        /// pass; any other exception type fails it.
+        /// Only SimpleSqlException is caught and logged; the row count checked after it fails the
+        /// test when the insert did not run, and any other exception type fails it too.
         /// </summary>
         [TestMethod]
         public void TestSimpleSQLStoredProcExecute()
         {
+            int rowsAffected = 0;
             try
             {
                 // Each run adds one more employee row; nothing here deletes it, so repeated runs
                 // accumulate rows.
-                SimpleSql.StoredProcedure("pInsertEmployee")
+                rowsAffected = SimpleSql.StoredProcedure("pInsertEmployee")
                     .AddParameter("@EmployeeFirstName", "Nick")
                     .AddParameter("@EmployeeLastName", "Wilson")
                     .AddParameter("@EmployeeAddress", "893 Wilson Lane")
@@ -50,16 +51,18 @@ namespace oSoSimpleSqlTests
             {
                 Console.WriteLine("Exception: {0}", sse.Message);
             }
+            Assert.AreEqual(1, rowsAffected);
         }
 
         [TestMethod]
         public void TestSimpleSQLInlineQueryExecute()
         {
+            int rowsAffected = 0;
             try
             {
                 // The values are literals inside the SQL text, so no parameters are added before
                 // Execute.
-                SimpleSql.Query(@"INSERT INTO dbo.Employee
+                rowsAffected = SimpleSql.Query(@"INSERT INTO dbo.Employee
                             (EmployeeFirstName, EmployeeLastName, EmployeeAddress, EmployeeCity, EmployeeState, EmployeeZip)
                             VALUES('Michael','Knight','1 Cool KitCar','Hollywood','CA','90201')")
                     .Execute();
@@ -69,6 +72,7 @@ namespace oSoSimpleSqlTests
             {
                 Console.WriteLine("Exception: {0}", sse.Message);
             }
+            Assert.AreEqual(1, rowsAffected);
         }
     }
 }

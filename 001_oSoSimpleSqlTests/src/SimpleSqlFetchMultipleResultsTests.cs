@@ -65,6 +65,8 @@ namespace oSoSimpleSqlTests
                                      .FetchMultiple();
 
       Assert.IsNotNull(results);
+      Assert.AreEqual("Goodwrench", results.Fetch<Person>(0).LastName);
+      Assert.AreEqual("Springfield", results.Fetch<ActualEmployee>(1).EmployeeCity);
       // The index and the type must match the Map order: set 0 holds Person, set 1 ActualEmployee.
       Console.WriteLine("First Result: {0}, {1}Second Result {2}", results.Fetch<Person>(0), Environment.NewLine,results.Fetch<ActualEmployee>(1));
 
@@ -95,6 +97,8 @@ namespace oSoSimpleSqlTests
                                      .FetchMultiple();
 
       Assert.IsNotNull(results);
+      Assert.AreEqual("Goodwrench", results.Fetch<Person>(0).LastName);
+      Assert.AreEqual("Springfield", results.Fetch<ActualEmployee>(1).EmployeeCity);
       Console.WriteLine("First Result: {0}, {1}Second Result {2}", results.Fetch<Person>(0), Environment.NewLine, results.Fetch<ActualEmployee>(1));
 
     }
@@ -126,6 +130,8 @@ namespace oSoSimpleSqlTests
       // FetchAll reads every row of set 1, where Fetch returns a single object.
       var resultTypeTwo = results.FetchAll<ActualEmployee>(1);
       Assert.IsNotNull(resultTypeTwo);
+      Assert.AreEqual("Goodwrench", results.Fetch<Person>(0).LastName);
+      Assert.AreEqual("Springfield", resultTypeTwo[1].EmployeeCity);
       foreach (var etype in resultTypeTwo)
       {
         Console.WriteLine("Actual Employee: {0}", etype);
@@ -146,6 +152,8 @@ namespace oSoSimpleSqlTests
       Console.WriteLine("First Result: {0}", results.Fetch<Person>(0));
       var resultTypeTwo = results.FetchAll<ActualEmployee>(1);
       Assert.IsNotNull(resultTypeTwo);
+      Assert.AreEqual("Goodwrench", results.Fetch<Person>(0).LastName);
+      Assert.AreEqual("Springfield", resultTypeTwo[1].EmployeeCity);
       foreach (var etype in resultTypeTwo)
       {
         Console.WriteLine("Actual Employee: {0}", etype);

@@ -38,6 +38,7 @@ namespace oSoSimpleSqlTests
                 .Fetch<Person>();
 
             Assert.IsNotNull(p);
+            Assert.AreEqual("Goodwrench", p.LastName);
             Console.WriteLine(p);
         }
 
@@ -57,6 +58,7 @@ namespace oSoSimpleSqlTests
                 .Fetch<Person>();
 
             Assert.IsNotNull(p);
+            Assert.AreEqual("Goodwrench", p.LastName);
             Console.WriteLine(p);
         }
 

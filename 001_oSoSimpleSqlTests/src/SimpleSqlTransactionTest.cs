@@ -34,6 +34,7 @@ namespace oSoSimpleSqlTests
         [ExpectedException(typeof(SimpleSqlException))]
         public void TestStoredProcRollBackScopeTransaction()
         {
+            int employeeCount = CountEmployees();
             try
             {
                 // Complete is never called, so disposing the scope when the exception leaves it
@@ -59,6 +60,7 @@ namespace oSoSimpleSqlTests
             {
                 // Rethrowing as SimpleSqlException is what satisfies ExpectedException; the
                 // original is kept as the inner exception.
+                Assert.AreEqual(employeeCount, CountEmployees());
                 throw new SimpleSqlException("Transaction Save was rolled back", ex);
             }
         }
@@ -66,6 +68,7 @@ namespace oSoSimpleSqlTests
         [TestMethod]
         public void TestStoredSProcSuccessScopeTransaction()
         {
+            int employeeCount = CountEmployees();
             try
             {
                 using (TransactionScope tx = new TransactionScope())
@@ -101,11 +104,13 @@ namespace oSoSimpleSqlTests
                 // exception raises a NullReferenceException here and fails the test.
                 Console.WriteLine("Transaction Save was rolled back " + ex.InnerException.Message, ex);
             }
+            Assert.AreEqual(employeeCount + 2, CountEmployees());
         }
 
         [TestMethod]
         public void TestStoredProcSimpleSqlRollbackTransaction()
         {
+            int employeeCount = CountEmployees();
             // The using block disposes the transaction even when the inserts throw.
             using (SimpleTransaction tx = SimpleSql.CreateTransaction())
             {
@@ -143,12 +148,14 @@ namespace oSoSimpleSqlTests
                     tx.Rollback();
                 }
             }
+            Assert.AreEqual(employeeCount, CountEmployees());
         }
 
 
         [TestMethod]
         public void TestStoredProcSimpleSqlSuccessTransaction()
         {
+            int employeeCount = CountEmployees();
             using (SimpleTransaction tx = SimpleSql.CreateTransaction())
             {
                 try
@@ -184,6 +191,12 @@ namespace oSoSimpleSqlTests
                     Console.WriteLine(ex.Message);
                 }
             }
+            Assert.AreEqual(employeeCount + 2, CountEmployees());
+        }
+
+        private static int CountEmployees()
+        {
+            return SimpleSql.Query("SELECT COUNT(*) FROM Employee").ExecuteScalar<int>();
         }
     }
 }
