@@ -12,12 +12,19 @@ CREATE TABLE Employee (
     EmployeeCity VARCHAR(50),
     EmployeeState VARCHAR(2),
     EmployeeZip VARCHAR(10),
-    EmployeeStartDate DATE
+    EmployeeStartDate DATE,
+    EmployeeAge INT
 );
 
-INSERT INTO Employee (EmployeeFirstName, EmployeeLastName, EmployeeAddress, EmployeeCity, EmployeeState, EmployeeZip, EmployeeStartDate)
-VALUES ('Mister', 'Goodwrench', '12 Garage Road', 'Detroit', 'MI', '48201', '2004-05-17'),
-       ('Jane', 'Doe', '7 Elm Street', 'Springfield', 'IL', '62701', '2011-09-01');
+INSERT INTO Employee (EmployeeFirstName, EmployeeLastName, EmployeeAddress, EmployeeCity, EmployeeState, EmployeeZip, EmployeeStartDate, EmployeeAge)
+VALUES ('Mister', 'Goodwrench', '12 Garage Road', 'Detroit', 'MI', '48201', '2004-05-17', 52),
+       ('Jane', 'Doe', '7 Elm Street', 'Springfield', 'IL', '62701', '2011-09-01', 38);
+
+-- The database behind the site's second connection string, SomeWebConfigName.
+DROP DATABASE IF EXISTS SomeWebDb;
+CREATE DATABASE SomeWebDb;
+CREATE TABLE SomeWebDb.Employee LIKE Employee;
+INSERT INTO SomeWebDb.Employee SELECT * FROM Employee;
 
 DELIMITER //
 
@@ -50,7 +57,25 @@ BEGIN
     SELECT EmployeeFirstName, EmployeeLastName, EmployeeAddress, EmployeeCity FROM Employee;
 END //
 
+CREATE PROCEDURE pGetEmployeeId(IN EmployeeLastName VARCHAR(50))
+BEGIN
+    SELECT EmployeeID FROM Employee WHERE Employee.EmployeeLastName = EmployeeLastName;
+END //
+
+CREATE PROCEDURE GetOneEmployeeWithOutputs(IN EmployeeID INT, OUT EmployeeStartDateOutput VARCHAR(20), OUT EmployeeAge INT)
+BEGIN
+    SELECT * FROM Employee WHERE Employee.EmployeeID = EmployeeID;
+    SELECT CAST(EmployeeStartDate AS CHAR), Employee.EmployeeAge INTO EmployeeStartDateOutput, EmployeeAge
+    FROM Employee WHERE Employee.EmployeeID = EmployeeID;
+END //
+
+CREATE PROCEDURE SomeWebDb.pGetEmployeeById(IN EmployeeId INT)
+BEGIN
+    SELECT * FROM SomeWebDb.Employee WHERE Employee.EmployeeID = EmployeeId;
+END //
+
 DELIMITER ;
 
 CREATE USER IF NOT EXISTS 'SimpleUser'@'localhost' IDENTIFIED BY 'SimplePassword';
 GRANT ALL PRIVILEGES ON dbo.* TO 'SimpleUser'@'localhost';
+GRANT ALL PRIVILEGES ON SomeWebDb.* TO 'SimpleUser'@'localhost';

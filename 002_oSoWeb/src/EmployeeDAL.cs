@@ -57,7 +57,8 @@ namespace oSoWeb
                                            , EmployeeAddress
                                            , EmployeeCity
                                            , EmployeeState
-                                           , EmployeeZip")
+                                           , EmployeeZip
+                                           FROM Employee")
                                    .Map(reader => new Employee()
                                              {
                                                 EmployeeId            = Convert.ToInt32(reader["EmployeeID"]),
