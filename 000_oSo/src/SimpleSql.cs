@@ -29,7 +29,7 @@ namespace oSo
         /// </summary>
         public static SimpleCommand StoredProcedure(string procedureName, string connectionString, string providerName)
         {
-            var settings = new ConnectionSettings(new ConnectionStringSettings(procedureName, connectionString, providerName));
+            var settings = new ConnectionSettings(new ConnectionStringSettings("", connectionString, providerName));
             return new SimpleCommand(settings, procedureName, CommandType.StoredProcedure);
         }
 
