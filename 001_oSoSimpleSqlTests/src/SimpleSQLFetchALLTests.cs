@@ -114,8 +114,7 @@ namespace oSoSimpleSqlTests
     [TestMethod]
     public void TestSimpleSqlInlineQueryNoMapFetchAll()
     {
-      // The selected names rely on the Column attributes for FirstName and LastName, while Address
-      // gets no attribute and so has no name match here.
+      // The selected names rely on the Column attributes for FirstName, LastName and Address.
       var pPersons = SimpleSql.Query("Select EmployeeFirstName, EmployeeLastName, EmployeeAddress, EmployeeCity " +
                                "From Employee")
                               .FetchAll<Person>();
@@ -144,6 +143,7 @@ namespace oSoSimpleSqlTests
     [ColumnAttribute("EmployeeLastName")]
     public String LastName { get; set; }
 
+    [ColumnAttribute("EmployeeAddress")]
     public String Address { get; set; }
 
     public String EmployeeCity { get; set; }

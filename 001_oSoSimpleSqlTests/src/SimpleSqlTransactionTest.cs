@@ -59,7 +59,8 @@ namespace oSoSimpleSqlTests
             catch (Exception ex)
             {
                 // Rethrowing as SimpleSqlException is what satisfies ExpectedException; the
-                // original is kept as the inner exception.
+                // original is kept as the inner exception. A failed insert is not the expected one.
+                Assert.AreEqual("Throwing an error in a transaction", ex.Message);
                 Assert.AreEqual(employeeCount, CountEmployees());
                 throw new SimpleSqlException("Transaction Save was rolled back", ex);
             }
@@ -140,6 +141,7 @@ namespace oSoSimpleSqlTests
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.Message);
+                    throw;
                 }
                 finally
                 {
