@@ -38,7 +38,6 @@ namespace oSoSimpleSqlTests
                     Address = reader["EmployeeAddress"].ToString()
                 })
                 .Fetch<Person>();
-            // The test asserts only that an object came back, not the field values.
             Assert.IsNotNull(p);
             Assert.AreEqual("Goodwrench", p.LastName);
             Console.WriteLine(p);
