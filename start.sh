@@ -4,8 +4,8 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 db/setup.sh mono-fastcgi-server4 nginx-light
-dotnet build 002_oSoWeb/src/oSoWeb.csproj
-site="$PWD/002_oSoWeb/src"
+dotnet build oSoWeb/oSoWeb.csproj
+site="$PWD/oSoWeb"
 nginx -p "$site" -c nginx.conf -s stop 2>/dev/null || true
 pkill -f fastcgi-mono-server4 || true
 nohup fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:9000 > /tmp/oSoWeb-fastcgi.log 2>&1 &
