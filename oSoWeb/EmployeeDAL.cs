@@ -202,9 +202,9 @@ namespace oSoWeb
                             .Fetch<Employee>(out outParams);
                 
                 // this give you a strongly typed value 
-                DateTime employeeAge = outParams.GetValue("@EmployeeStartDateOutput").Fetch<DateTime>();
+                DateTime employeeStartDate = outParams.GetValue("@EmployeeStartDateOutput").Fetch<DateTime>();
 
-                int employeeAge2 = outParams.GetValue(1).Fetch<int>();
+                int employeeAge = outParams.GetValue(1).Fetch<int>();
 
 
             }
