@@ -121,7 +121,7 @@ namespace oSoSimpleSqlTests
     {
       // The wrapper compiles a fresh delegate on every call, so repeated use pays the compile cost
       // each time.
-      var pObj = ObjCreation.CreateInstance<Person>(); ;
+      var pObj = ObjCreation.CreateInstance<Person>();
       Assert.IsNotNull(pObj);
       pObj.FirstName = "Halle";
       pObj.LastName = "Berry";

@@ -165,12 +165,8 @@ namespace oSoSimpleSqlTests
   public class ObjCreation
   {
 
-    /// <summary>
-    /// The local type is not used; the instance comes only from the compiled handler.
-    /// </summary>
     public static T CreateInstance<T>()
     {
-      Type type = typeof(T);
       InstanceCreateHandler typeInstance = DynamicMethodCompiler.CreateInstance<T>();
       return (T)typeInstance();
     }
